@@ -28,7 +28,7 @@ namespace VaNiiTweetHelper
 			0x00000000U
 		};
 
-		const string UPDATE_INFO_URI = "https://updates.example/api/vaniitweethelper/update.json";
+		static readonly string UPDATE_INFO_URI = Environment.GetEnvironmentVariable("VANIITWEETHELPER_UPDATE_INFO_URI") ?? "https://updates.example/api/vaniitweethelper/update.json";
 
 		private struct CommandStruct
 		{
