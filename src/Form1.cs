@@ -171,7 +171,7 @@ namespace VaNiiTweetHelper
 				new UTF8Encoding(false)
 			);
 		}
-		private void makeResponseArry(CommandStruct cmd, bool successed, string[] text, string exception)
+		private void makeResponseArray(CommandStruct cmd, bool successed, string[] text, string exception)
 		{
 			string path = Application.StartupPath + "\\response.json";
 			ResponseStruct response = new ResponseStruct();
@@ -264,7 +264,7 @@ namespace VaNiiTweetHelper
 				var v = getVersionInfo();
 				if (v.valid)
 				{
-					makeResponseArry(c, true, new string[] { v.VaNiiMenu, v.current, VersionLabel.Text }, "");
+					makeResponseArray(c, true, new string[] { v.VaNiiMenu, v.current, VersionLabel.Text }, "");
 				}
 				else
 				{
@@ -326,7 +326,7 @@ namespace VaNiiTweetHelper
 						makeResponse(c, false, "Exception", e.Message);
 						break;
 					}
-					makeResponseArry(c, true, list_home.ToArray(), "");
+					makeResponseArray(c, true, list_home.ToArray(), "");
 					break;
 				case "reply":
 					var list_reply = new List<String>();
@@ -343,7 +343,7 @@ namespace VaNiiTweetHelper
 						makeResponse(c, false, "Exception", e.Message);
 						break;
 					}
-					makeResponseArry(c, true, list_reply.ToArray(), "");
+					makeResponseArray(c, true, list_reply.ToArray(), "");
 					break;
 				case "echo":
 					makeResponse(c, true, c.status, c.imagePath);
