@@ -74,25 +74,25 @@ namespace VaNiiTweetHelper
 			string r = "";
 			uint last = 0;
 			uint count = 0;
-			foreach (uint cda in key)
+			foreach (uint encoded in key)
 			{
-				uint cn = cda;
+				uint decoded = encoded;
 
-				cn ^= 0x94B35520;
-				cn ^= last;
+				decoded ^= 0x94B35520;
+				decoded ^= last;
 				if (count % 3 == 0)
 				{
-					cn ^= 0x23490214;
+					decoded ^= 0x23490214;
 				}
 				if (count % 2 == 0)
 				{
-					cn ^= 0xA55A5A5A;
+					decoded ^= 0xA55A5A5A;
 				}
-				cn >>= 7;
-				cn &= 255;
-				last = cda;
+				decoded >>= 7;
+				decoded &= 255;
+				last = encoded;
 				count++;
-				r += Encoding.ASCII.GetString(new Byte[] { (Byte)cn });
+				r += Encoding.ASCII.GetString(new Byte[] { (Byte)decoded });
 			}
 			return r;
 		}
